@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace MiriVia.MessageManagement
+{
+    public class Request
+    {
+        public string Action;
+        public Dictionary<string, object> Params;
+    }
+}

@@ -1,0 +1,16 @@
+using Crestron.SimplSharp;
+using MiriVia.Connection_Manager;
+using MiriVia.AlexaObjects;
+
+namespace MiriVia.Room
+{
+    public class ThermostatResponse
+    {
+        public double PreviousSetpoint = 0.0;
+        public ThermostatMode PreviousDeviceMode;
+
+        public double CurrentSetpoint = 0.0;
+        public ThermostatMode CurrentDeviceMode;
+        public TemperatureUnits CurrentDeviceUnit;
+    }
+}
