@@ -2124,7 +2124,7 @@ namespace MiriVia.Room
 			if (setpoint < minRange || setpoint > maxRange)
 			{
 				var rangeType = new RangeValueTypes();
-				var valueUnit = device.Unit == TemperatureUnits.fahrenheit ? ValueUnits.DegreesFaren : ValueUnits.DegreesCel;
+				var valueUnit = device.Unit == TemperatureUnits.fahrenheit ? ValueUnits.Fahrenheit : ValueUnits.Celsius;
 				return CreateParameterOutOfRangeResult("setpoint", rangeType.NumberType, minRange, maxRange, valueUnit, null);
 			}
 			return null;

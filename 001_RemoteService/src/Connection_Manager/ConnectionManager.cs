@@ -245,7 +245,7 @@ namespace MiriVia.Connection_Manager
             // Messages are sent as binary frames.
             WebSocketClient.WEBSOCKET_PACKET_TYPES opcode = WebSocketClient.WEBSOCKET_PACKET_TYPES.LWS_WS_OPCODE_07__BINARY_FRAME;
 
-            byte[] data = System.Text.Encoding.Default.GetBytes(message);
+            byte[] data = System.Text.Encoding.Latin1.GetBytes(message);
 
             if (_DebugEnabled || TxPrintsEnabled)
                 CrestronConsole.PrintLine("{1} Sending Message: {0}", message.Substring(8), DateTime.Now.ToString());

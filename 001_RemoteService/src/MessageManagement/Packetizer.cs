@@ -23,7 +23,7 @@ namespace MiriVia.MessageManagement
 			MessageHead[5] = (byte)(data.Length >> 16);
 			MessageHead[6] = (byte)(data.Length >> 8);
 			MessageHead[7] = (byte)(data.Length);
-			string Message = System.Text.Encoding.Default.GetString(MessageHead, 0, MessageHead.Length) + data;
+			string Message = System.Text.Encoding.Latin1.GetString(MessageHead, 0, MessageHead.Length) + data;
 			return Message;
 		}
 
@@ -38,7 +38,7 @@ namespace MiriVia.MessageManagement
 
 			//Unpack 4 bytes of packet length, starting at byte 4
 			byte[] length = new byte[8];
-			length = System.Text.Encoding.Default.GetBytes(data.Substring(0,8));
+			length = System.Text.Encoding.Latin1.GetBytes(data.Substring(0,8));
 
 			if(length[2] != 0x01)//only version1
 				return "";
@@ -56,7 +56,7 @@ namespace MiriVia.MessageManagement
 		{
 			//Unpack 4 bytes of packet length, starting at byte 4
 			byte[] length = new byte[4];
-			length = System.Text.Encoding.Default.GetBytes(data.Substring(4, 4));
+			length = System.Text.Encoding.Latin1.GetBytes(data.Substring(4, 4));
 
 			int packetLength = (((int)length[0] << 24) | ((int)length[1] << 16) | ((int)length[2] << 8) | ((int)length[3])) + 8;
 			return packetLength;
@@ -73,7 +73,7 @@ namespace MiriVia.MessageManagement
 
 			//Unpack 4 bytes of packet length, starting at byte 4
 			byte[] length = new byte[8];
-			length = System.Text.Encoding.Default.GetBytes(data.Substring(0,4));
+			length = System.Text.Encoding.Latin1.GetBytes(data.Substring(0,4));
 
 			if(length[2] != 0x01)//only version1
 				return false;

@@ -1,6 +1,5 @@
 using Crestron.SimplSharp;
 using MiriVia.Connection_Manager;
-using MiriVia.AlexaObjects;
 
 namespace MiriVia.Room
 {

@@ -155,7 +155,7 @@ namespace MiriVia.MessageManagement
             try
             {
                 _MessageQueueLock.Enter();
-                strVal = System.Text.Encoding.Default.GetString(data, 0, data.Length);
+                strVal = System.Text.Encoding.Latin1.GetString(data, 0, data.Length);
                 _MessageQueue.AddLast(strVal);
             }
             finally

@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using Crestron.SimplSharp;
 using Crestron.SimplSharp.Reflection;
 using MiriVia.Message_Management.Extensions;
-using MiriVia.Connection_Manager.EventArgs;
 using MiriVia.Connection_Manager;
 using MiriVia.MessageManagement;
 using Newtonsoft.Json;
