@@ -22,7 +22,7 @@ namespace Relay
 		{
 			internal WebSocket Socket;
 			internal readonly object SendLock = new object();
-			internal string CreatedSession;
+			internal readonly HashSet<string> CreatedSessions = new HashSet<string>();
 			internal string StartedSession;
 		}
 
@@ -32,9 +32,6 @@ namespace Relay
 		private readonly Dictionary<string, string> _RegisteredKeys = new Dictionary<string, string>();
 		private Connection _Current;
 		private long _TransactionNumber;
-
-		/// <summary>Each message the processor sends, as its JSON.</summary>
-		public event Action<JObject> Received;
 
 		public RelayServer(int port, string registrationCode, TextWriter output)
 		{
@@ -134,11 +131,9 @@ namespace Relay
 				_Output.WriteLine("{0} #{1} {2} => {3}", action, transaction, data["Params"].ToString(Formatting.None), code);
 				SendMessage(connection, new { Type = "response", Data = new { Action = action, Result = new { ResultCode = code, Data = answer } }, TransactionId = transaction, SenderId = "relay" });
 			}
-			var received = Received;
-			if (received != null)
-				received(message);
 		}
 
+		/// <summary>The relay's answer to a session request of the processor.</summary>
 		private ResponseResultCode Answer(Connection connection, string senderId, string action, JObject parameters, out object data)
 		{
 			data = null;
@@ -158,14 +153,15 @@ namespace Relay
 					case "CreateSession":
 						if (!_RegisteredKeys.ContainsKey(senderId))
 							return ResponseResultCode.NotRegistered;
-						connection.CreatedSession = Guid.NewGuid().ToString("N");
-						data = new { ProtocolVersion = "1.0", SessionId = connection.CreatedSession };
+						var sessionId = Guid.NewGuid().ToString("N");
+						connection.CreatedSessions.Add(sessionId);
+						data = new { ProtocolVersion = "1.0", SessionId = sessionId };
 						return ResponseResultCode.Success;
 					case "StartSession":
-						if (connection.CreatedSession == null || (string)parameters["sessionId"] != connection.CreatedSession
+						if (!connection.CreatedSessions.Contains((string)parameters["sessionId"])
 							|| !_RegisteredKeys.TryGetValue(senderId, out publicKey) || (string)parameters["publicKey"] != publicKey)
 							return ResponseResultCode.BadSession;
-						connection.StartedSession = connection.CreatedSession;
+						connection.StartedSession = (string)parameters["sessionId"];
 						return ResponseResultCode.Success;
 					case "Heartbeat":
 						return connection.StartedSession != null ? ResponseResultCode.Success : ResponseResultCode.BadSession;
