@@ -8,19 +8,13 @@ namespace Crestron.SimplSharp.CrestronIO
 {
 	public enum FileMode
 	{
-		CreateNew = 1,
 		Create = 2,
-		Open = 3,
-		OpenOrCreate = 4,
-		Truncate = 5,
 		Append = 6
 	}
 
 	public enum FileAccess
 	{
-		Read = 1,
-		Write = 2,
-		ReadWrite = 3
+		Write = 2
 	}
 
 	internal static class ProcessorPath
@@ -43,7 +37,7 @@ namespace Crestron.SimplSharp.CrestronIO
 		public static void Delete(string fileName) { System.IO.File.Delete(ProcessorPath.Map(fileName)); }
 	}
 
-	public class FileStream : IDisposable
+	public class FileStream
 	{
 		private readonly System.IO.FileStream _Stream;
 
@@ -62,8 +56,6 @@ namespace Crestron.SimplSharp.CrestronIO
 		}
 
 		public void Close() { _Stream.Close(); }
-
-		public void Dispose() { _Stream.Dispose(); }
 	}
 
 	public class FileInfo

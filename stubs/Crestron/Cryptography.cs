@@ -1,5 +1,4 @@
 // Stand-in for the Crestron runtime: Crestron.SimplSharp.Cryptography, handing on to System.Security.Cryptography.
-using System;
 
 namespace Crestron.SimplSharp.Cryptography
 {
@@ -18,7 +17,7 @@ namespace Crestron.SimplSharp.Cryptography
 		public static string MapNameToOID(string name) { return System.Security.Cryptography.CryptoConfig.MapNameToOID(name); }
 	}
 
-	public class RSACryptoServiceProvider : IDisposable
+	public class RSACryptoServiceProvider
 	{
 		private readonly System.Security.Cryptography.RSACryptoServiceProvider _Rsa;
 
@@ -43,7 +42,5 @@ namespace Crestron.SimplSharp.Cryptography
 		public byte[] SignData(byte[] buffer, object halg) { return _Rsa.SignData(buffer, halg); }
 
 		public bool VerifyData(byte[] buffer, object halg, byte[] signature) { return _Rsa.VerifyData(buffer, halg, signature); }
-
-		public void Dispose() { _Rsa.Dispose(); }
 	}
 }

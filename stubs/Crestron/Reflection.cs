@@ -7,11 +7,8 @@ namespace Crestron.SimplSharp.Reflection
 	[Flags]
 	public enum BindingFlags
 	{
-		Default = 0,
-		Instance = 4,
 		Static = 8,
-		Public = 16,
-		NonPublic = 32
+		Public = 16
 	}
 
 	public class CType
@@ -31,8 +28,6 @@ namespace Crestron.SimplSharp.Reflection
 		public override bool Equals(object obj) { return obj is CType ? _Type == ((CType)obj)._Type : _Type == obj as Type; }
 
 		public override int GetHashCode() { return _Type.GetHashCode(); }
-
-		public override string ToString() { return _Type.ToString(); }
 
 		public CType BaseType { get { return _Type.BaseType; } }
 

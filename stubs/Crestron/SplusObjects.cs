@@ -9,8 +9,7 @@ namespace Crestron.Logos.SplusObjects
 {
 	public enum CrestronStringEncoding
 	{
-		eEncodingASCII = 1,
-		eEncodingUTF16 = 2
+		eEncodingASCII = 1
 	}
 
 	public delegate object InputChangeHandler(object eventInfo);
@@ -174,13 +173,7 @@ namespace Crestron.Logos.SplusObjects
 	{
 		public StringOutput(uint number, SplusObject owner) : base(number, 0, false, owner) { }
 
-		public string Value { get; private set; }
-
-		public void UpdateValue(string value)
-		{
-			Value = value;
-			Owner.ReportOutput(this, value);
-		}
+		public void UpdateValue(string value) { Owner.ReportOutput(this, value); }
 	}
 
 	public class StringParameter : Signal
