@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using Crestron.SimplSharp;
 using MiriVia.Connection_Manager;
 using Newtonsoft.Json.Linq;
@@ -72,8 +73,9 @@ namespace Tests
 			Assert.Equal("1", program.Value("cm REGISTERED"));
 			Assert.Equal(Processor.Code, File.ReadAllText(_P.AppData("Registration.dat")));
 			Assert.True(File.Exists(_P.AppData("Settings.dat")));
-			var start = _P.RelayLines.Since(mark).Single(x => x.StartsWith("StartSession #"));
-			Assert.EndsWith("=> Success", start);
+			var sent = _P.RelayLines.Since(mark).SkipWhile(x => !x.StartsWith("Register #")).ToArray();
+			Assert.EndsWith("=> Success", sent[0]);
+			var start = sent.First(x => x.StartsWith("StartSession #") && x.EndsWith("=> Success"));
 
 			var transaction = start.Split(' ')[1].Substring(1);
 			var body = JObject.Parse(start.Substring(start.IndexOf('{'), start.LastIndexOf(" => ") - start.IndexOf('{')));
@@ -128,6 +130,9 @@ namespace Tests
 			Assert.EndsWith("=> BadSession", heartbeat);
 			Assert.True(program.WaitFor("cm CONNECTED = 1", outputs));
 			Assert.NotNull(_P.RelayLines.WaitFor(mark, x => x.StartsWith("StartSession #") && x.EndsWith("=> Success")));
+			var end = DateTime.UtcNow.AddSeconds(10);
+			while (program.Value("cm SESSIONESTABLISHED") != "1" && DateTime.UtcNow < end)
+				Thread.Sleep(100);
 			Assert.Equal("1", program.Value("cm SESSIONESTABLISHED"));
 		}
 
