@@ -89,7 +89,7 @@ namespace Host
 				if (value is DigitalOutput || value is AnalogOutput || value is StringOutput)
 					instance.OutputNames[(Signal)value] = field.Name;
 				else if (value != null && field.FieldType.IsGenericType && field.FieldType.GetGenericArguments()[0].Name.EndsWith("Output"))
-					for (uint i = 1; i <= (int)field.FieldType.GetProperty("Count").GetValue(value); i++)
+					for (uint i = 1; Member(value, i) != null; i++)
 						instance.OutputNames[(Signal)Member(value, i)] = field.Name + "[" + i + "]";
 			}
 			instance.Module.OutputChanged += (output, value) => _Print(name + " " + instance.OutputNames[output] + " = " + value);

@@ -48,12 +48,9 @@ namespace Crestron.Logos.SplusObjects
 	{
 		protected Signal(uint number, uint arrayBase, bool isArrayMember, SplusObject owner)
 		{
-			Number = number;
 			ArrayIndex = isArrayMember ? (int)(number - arrayBase + 1) : 0;
 			Owner = owner;
 		}
-
-		public uint Number { get; private set; }
 
 		public int ArrayIndex { get; private set; }
 
