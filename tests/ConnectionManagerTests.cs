@@ -90,7 +90,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Register_WithAWrongCodeTheSameCodeAgainOrBeforeInitialize_RegistersNothing()
+		public void Register_WithAWrongCodeOrVersionTheSameCodeAgainOrBeforeInitialize_RegistersNothing()
 		{
 			var registered = _P.Session();
 			var early = new SimplProgram();
@@ -113,6 +113,14 @@ namespace Tests
 			Assert.Contains(_P.RelayLines.Since(mark), x => x.StartsWith("Register #") && x.EndsWith("=> InvalidCode"));
 			Assert.NotEqual("1", fresh.Value("cm REGISTERED"));
 			Assert.False(File.Exists(_P.AppData("Registration.dat")));
+
+			_P.Relay.ProtocolVersion = "2.0";
+			fresh.Apply("cm REGISTRATIONCODE " + Processor.Code);
+			Assert.NotNull(_P.ErrorLog.WaitFor(errors, x => x.Contains("Registration failed, Unsupported protocol version")));
+			_P.Relay.ProtocolVersion = "1.0";
+			Assert.NotEqual("1", fresh.Value("cm REGISTERED"));
+			fresh.Apply("cm REGISTRATIONCODE " + Processor.Code);
+			Assert.True(fresh.WaitFor("cm SESSIONESTABLISHED = 1"));
 		}
 
 		[Fact]

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using MiriVia.Room;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -214,7 +216,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Scenes_AreListedByTypeAndRecalledByName()
+		public void Scenes_AreListedByTypeRecalledByNameAndRemoved()
 		{
 			Assert.Equal(new JArray("dinner"), _P.Request("GetSceneList", "{\"room\":\"kitchen\",\"type\":0}").Data["Scenes"]);
 			Assert.Equal(new JArray("privacy"), _P.Request("GetSceneList", "{\"room\":\"kitchen\",\"type\":1}").Data["Scenes"]);
@@ -225,6 +227,11 @@ namespace Tests
 			Assert.Equal("ParameterOutOfRange", unknown.Code);
 			Assert.Equal("name", (string)unknown.Data["ParameterName"]);
 			Assert.Equal(new[] { "dinner", "privacy" }, unknown.Data["AvailableValues"].Select(x => (string)x).OrderBy(x => x));
+
+			var room = new AlexaRoom();
+			room.AddShadeScene(1, "Privacy", true);
+			room.RemoveShadeScene("Privacy");
+			Assert.Empty((List<string>)((Dictionary<string, object>)room.GetSceneList(null, SceneType.shades).Data)["Scenes"]);
 		}
 
 		[Fact]

@@ -1164,7 +1164,7 @@ namespace MiriVia.Room
 			try
 			{
 				_SceneListLock.Enter();
-				_SceneList.RemoveAll(x => x.Name == sceneName && x.DeviceType == DeviceTypes.Shade);
+				_SceneList.RemoveAll(x => x.Name == sceneName.ToLower() && x.DeviceType == DeviceTypes.Shade);
 			}
 			finally
 			{ _SceneListLock.Leave(); }

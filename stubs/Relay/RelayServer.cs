@@ -33,6 +33,9 @@ namespace Relay
 		private Connection _Current;
 		private long _TransactionNumber;
 
+		/// <summary>The protocol version the relay answers a registration with.</summary>
+		public string ProtocolVersion = "1.0";
+
 		public RelayServer(int port, string registrationCode, TextWriter output)
 		{
 			_Listener = new TcpListener(IPAddress.Loopback, port);
@@ -148,7 +151,7 @@ namespace Relay
 						if ((string)parameters["regCode"] != _RegistrationCode)
 							return ResponseResultCode.InvalidCode;
 						_RegisteredKeys[senderId] = (string)parameters["publicKey"];
-						data = new { ProtocolVersion = "1.0" };
+						data = new { ProtocolVersion = ProtocolVersion };
 						return ResponseResultCode.Success;
 					case "CreateSession":
 						if (!_RegisteredKeys.ContainsKey(senderId))

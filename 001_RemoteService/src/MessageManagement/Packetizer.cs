@@ -45,20 +45,20 @@ namespace MiriVia.MessageManagement
 			if(length[3] != 0x00)//reserved flags should be cleared
 				return "";
 
-			int packetLength = ((int)length[4] << 24) | ((int)length[5] << 16) | ((int)length[6] << 8) | ((int)length[7]);
+			long packetLength = ((long)length[4] << 24) | ((long)length[5] << 16) | ((long)length[6] << 8) | ((long)length[7]);
 
 			if (data.Length < (packetLength + 8))
 				return "";
-			return data.Substring(8, packetLength);
+			return data.Substring(8, (int)packetLength);
 		}
 
-		internal int GetLength(string data)
+		internal long GetLength(string data)
 		{
 			//Unpack 4 bytes of packet length, starting at byte 4
 			byte[] length = new byte[4];
 			length = System.Text.Encoding.Latin1.GetBytes(data.Substring(4, 4));
 
-			int packetLength = (((int)length[0] << 24) | ((int)length[1] << 16) | ((int)length[2] << 8) | ((int)length[3])) + 8;
+			long packetLength = (((long)length[0] << 24) | ((long)length[1] << 16) | ((long)length[2] << 8) | ((long)length[3])) + 8;
 			return packetLength;
 		}
 

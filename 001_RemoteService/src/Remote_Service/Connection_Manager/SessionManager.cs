@@ -367,6 +367,7 @@ namespace MiriVia.Connection_Manager
                     if (data == null)//This should never occur
                     {
                         ErrorLog.Notice("Remote Service: SessionManager.RegisterCallback: Registration error, Received a null response");
+                        _RegistrationInProgress = false;
                         return;
                     }
 
@@ -374,6 +375,7 @@ namespace MiriVia.Connection_Manager
                     if (string.IsNullOrEmpty(responseProtocolVersion))
                     {
                         ErrorLog.Notice("Remote Service: SessionManager.RegisterCallback: Registration error, Unable to locate the protocol version");
+                        _RegistrationInProgress = false;
                         return;
                     }
                     if (!VerifyVersion(responseProtocolVersion))
@@ -382,6 +384,7 @@ namespace MiriVia.Connection_Manager
                                                 "  Please update the Alexa modules.  Server Version:{0}, Client Version:{1}", 
                                                 responseProtocolVersion, _ProtocolVersion.ToString());
 
+                        _RegistrationInProgress = false;
                         return;
                     }
                 }

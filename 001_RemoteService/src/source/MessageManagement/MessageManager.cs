@@ -170,9 +170,11 @@ namespace MiriVia.MessageManagement
 
         static internal void ProcessQueue()
         {
+            bool entered = false;
             try
             {
-                if (_MessageQueueLock.TryEnter())
+                entered = _MessageQueueLock.TryEnter();
+                if (entered)
                 {
                     while (_MessageQueue.Count > 0)
                     {
@@ -189,7 +191,7 @@ namespace MiriVia.MessageManagement
             }
             finally
             {
-                _MessageQueueLock.Leave();
+                if (entered) _MessageQueueLock.Leave();
             }
         }
         #endregion
@@ -212,7 +214,7 @@ namespace MiriVia.MessageManagement
                         messageString = _MessageQueue.First();
                 }
 
-                int expectedLength = _Packetizer.GetLength(messageString);
+                long expectedLength = _Packetizer.GetLength(messageString);
                 if (messageString.Length < expectedLength)
                 {
                     while (messageString.Length < expectedLength && _MessageQueue.Count > 1)
@@ -228,8 +230,8 @@ namespace MiriVia.MessageManagement
                 }
                 if (messageString.Length > expectedLength)
                 {
-                    string remainder = messageString.Substring(expectedLength);
-                    messageString = messageString.Remove(expectedLength, messageString.Length - expectedLength);
+                    string remainder = messageString.Substring((int)expectedLength);
+                    messageString = messageString.Remove((int)expectedLength, messageString.Length - (int)expectedLength);
                     _MessageQueue.RemoveFirst();
                     _MessageQueue.AddFirst(remainder);
                     _MessageQueue.AddFirst(messageString);
@@ -423,7 +425,7 @@ namespace MiriVia.MessageManagement
                 _SenderID = newID;
                 if (_IDChanged != null) _IDChanged(_SenderID);
             }
-            return !string.IsNullOrEmpty(SenderID);
+            return !string.IsNullOrEmpty(_SenderID);
         }
 
         static internal long GetTransactionID()
