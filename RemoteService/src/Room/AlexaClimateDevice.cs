@@ -2,9 +2,9 @@ namespace MiriVia.Room
 {
     class AlexaClimateDevice : AlexaDevice
     {
-        private double _ctHeatSetpoint = 0.0;
-        private double _ctCoolSetpoint = 0.0;
-        private double _ctAutoSetpoint = 0.0;
+        private double _currentHeatSetpoint = 0.0;
+        private double _currentCoolSetpoint = 0.0;
+        private double _currentAutoSetpoint = 0.0;
 
         private double _minHeatSetpoint = 0.0;
         private double _maxHeatSetpoint = 0.0;
@@ -22,20 +22,20 @@ namespace MiriVia.Room
 
         internal double CurrentHeatSetpoint
         {
-            get { return _ctHeatSetpoint; }
-            set { _ctHeatSetpoint = value; }
+            get { return _currentHeatSetpoint; }
+            set { _currentHeatSetpoint = value; }
         }
 
         internal double CurrentCoolSetpoint
         {
-            get { return _ctCoolSetpoint; }
-            set { _ctCoolSetpoint = value; }
+            get { return _currentCoolSetpoint; }
+            set { _currentCoolSetpoint = value; }
         }
         
         internal double CurrentAutoSetpoint
         {
-            get { return _ctAutoSetpoint; }
-            set { _ctAutoSetpoint = value; }
+            get { return _currentAutoSetpoint; }
+            set { _currentAutoSetpoint = value; }
         }
 
         internal double MinHeatSetpoint

@@ -10,7 +10,7 @@ namespace MiriVia.Room
         internal int Index
         {
             get { return _index; }
-            set {_index = value; ;}
+            set { _index = value; }
         }
 
         internal DeviceTypes DeviceType

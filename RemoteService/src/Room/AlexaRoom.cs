@@ -1835,10 +1835,10 @@ namespace MiriVia.Room
 
 			if (device.DeviceType == DeviceTypes.Thermostat)
 			{
-				ThermostatLoadLevelChangeArgs event1 = ThermostatLoadChangeSetpoint;
-				if (event1 != null)
+				ThermostatLoadLevelChangeArgs setpointEvent = ThermostatLoadChangeSetpoint;
+				if (setpointEvent != null)
 				{
-					ThermostatResponse thermostatResponse = event1(setpoint, changeType, type, unit, device.Index, device.LoadName, room);
+					ThermostatResponse thermostatResponse = setpointEvent(setpoint, changeType, type, unit, device.Index, device.LoadName, room);
 					result = new Result
 					{
 						Data = thermostatResponse,
@@ -1940,10 +1940,10 @@ namespace MiriVia.Room
 					
 					if (alexaDevice.DeviceType == DeviceTypes.Thermostat)
 					{
-						ThermostatLoadSetModeEventArgs event1 = _ThermostatLoadSetMode;
-						if (event1 != null)
+						ThermostatLoadSetModeEventArgs modeEvent = _ThermostatLoadSetMode;
+						if (modeEvent != null)
 						{
-							event1(mode, alexaDevice.Index, alexaDevice.LoadName, room);
+							modeEvent(mode, alexaDevice.Index, alexaDevice.LoadName, room);
 							return CreateSuccessResult();
 						}
 						else
@@ -1984,10 +1984,10 @@ namespace MiriVia.Room
 					
 					if (alexaDevice.DeviceType == DeviceTypes.Thermostat)
 					{
-						ThermostatLoadSetFanSpeedEventArgs event1 = _ThermostatLoadSetFanSpeed;
-						if (event1 != null)
+						ThermostatLoadSetFanSpeedEventArgs fanSpeedEvent = _ThermostatLoadSetFanSpeed;
+						if (fanSpeedEvent != null)
 						{
-							event1(speed, alexaDevice.Index, alexaDevice.LoadName, room);
+							fanSpeedEvent(speed, alexaDevice.Index, alexaDevice.LoadName, room);
 							return CreateSuccessResult();
 						}
 						else
@@ -2063,7 +2063,7 @@ namespace MiriVia.Room
 			
 			double minRange;
 			double maxRange;
-			var nanDeviceResult = new ThermostatResponse
+			var offModeResult = new ThermostatResponse
 								  {
 									  CurrentDeviceMode = ThermostatMode.off,
 									  CurrentDeviceUnit = device.Unit,
@@ -2105,11 +2105,10 @@ namespace MiriVia.Room
 				}
 				else
 				{
-					var result = nanDeviceResult;
 					return new Result()
 					{
 						ResultCode = ResponseResultCode.Success,
-						Data = result
+						Data = offModeResult
 					};
 				}
 			}

@@ -92,7 +92,7 @@ namespace MiriVia.Room
             MemberInfo member;
             if (_RoomManagerCommands.Contains(action))
             {
-                member = roomManagerType.GetMember(action).FirstOrDefault();
+                member = _RoomManagerType.GetMember(action).FirstOrDefault();
                 if (ValidateCommand(action, parameters, transactionID, member, out methodInfo, out paramsToSend, out validParameters))
                 {
                     InvokeRoomManagerAction(action, transactionID, member, methodInfo, paramsToSend, validParameters);
@@ -345,7 +345,7 @@ namespace MiriVia.Room
         private static Dictionary<string, Device> _LoadDeviceList = new Dictionary<string, Device>();
 
         private static CType _AlexaRoomType = typeof(IAlexaRoom);
-        private static CType roomManagerType = typeof(AlexaRoomManager);
+        private static CType _RoomManagerType = typeof(AlexaRoomManager);
         private static string[] _RoomManagerCommands = new[] { "GetDeviceList", "GetRoomList", "GetCurrentlyAvailableActions", "GetSupportedActions" };
     }
 }

@@ -379,9 +379,9 @@ namespace MiriVia.Room
             }
         }
 
-        public void SetThermostatTemperatureUnitFeedback(ushort mode)
+        public void SetThermostatTemperatureUnitFeedback(ushort unit)
         {
-            _ThermostatLoadUnits = (TemperatureUnits)(mode == 1 ? 1 : 0);
+            _ThermostatLoadUnits = unit == 1 ? TemperatureUnits.fahrenheit : TemperatureUnits.celsius;
 
             IEnumerable<AlexaDevice> devices = null;
             try
@@ -580,24 +580,24 @@ namespace MiriVia.Room
                     AlexaDevice device;
                     if (_DeviceRegistry.TryGetValue(loadName, out device))
                     {
-                        int inttedLevel = device.Level;
+                        int newLevel = device.Level;
                         if (changeType == AlexaRoom.LevelChangeTypes.Increment)
                         {
-                            inttedLevel = inttedLevel + ((int)(level * 655.35));
-                            if (inttedLevel > UInt16.MaxValue)
-                                inttedLevel = UInt16.MaxValue;
+                            newLevel = newLevel + ((int)(level * 655.35));
+                            if (newLevel > UInt16.MaxValue)
+                                newLevel = UInt16.MaxValue;
                         }
                         else if (changeType == AlexaRoom.LevelChangeTypes.Decrement)
                         {
-                            inttedLevel = inttedLevel - ((int)(level * 655.35));
-                            if (inttedLevel < 0)
-                                inttedLevel = 0;
+                            newLevel = newLevel - ((int)(level * 655.35));
+                            if (newLevel < 0)
+                                newLevel = 0;
                         }
 
-                        inttedLevel = RoundLevel(inttedLevel);
+                        newLevel = RoundLevel(newLevel);
 
                         if (LightingDeviceSetLevelSimpl != null)
-                            LightingDeviceSetLevelSimpl((ushort)index, (ushort)inttedLevel);
+                            LightingDeviceSetLevelSimpl((ushort)index, (ushort)newLevel);
                     }
                 }
                 finally
@@ -641,24 +641,24 @@ namespace MiriVia.Room
                     AlexaDevice device;
                     if (_DeviceRegistry.TryGetValue(loadName, out device))
                     {
-                        int inttedLevel = device.Level;
+                        int newLevel = device.Level;
                         if (changeType == AlexaRoom.LevelChangeTypes.Increment)
                         {
-                            inttedLevel = inttedLevel + ((int)(level * 655.35));
-                            if (inttedLevel > UInt16.MaxValue)
-                                inttedLevel = UInt16.MaxValue;
+                            newLevel = newLevel + ((int)(level * 655.35));
+                            if (newLevel > UInt16.MaxValue)
+                                newLevel = UInt16.MaxValue;
                         }
                         else if (changeType == AlexaRoom.LevelChangeTypes.Decrement)
                         {
-                            inttedLevel = inttedLevel - ((int)(level * 655.35));
-                            if (inttedLevel < 0)
-                                inttedLevel = 0;
+                            newLevel = newLevel - ((int)(level * 655.35));
+                            if (newLevel < 0)
+                                newLevel = 0;
                         }
 
-                        inttedLevel = RoundLevel(inttedLevel);
+                        newLevel = RoundLevel(newLevel);
 
                         if (ShadeDeviceSetPositionSimpl != null)
-                            ShadeDeviceSetPositionSimpl((ushort)index, (ushort)inttedLevel);
+                            ShadeDeviceSetPositionSimpl((ushort)index, (ushort)newLevel);
                     }
                 }
                 finally
@@ -702,24 +702,24 @@ namespace MiriVia.Room
                     AlexaDevice device;
                     if (_DeviceRegistry.TryGetValue(loadName, out device))
                     {
-                        int inttedLevel = device.Level;
+                        int newLevel = device.Level;
                         if (changeType == AlexaRoom.LevelChangeTypes.Increment)
                         {
-                            inttedLevel = inttedLevel + ((int)(level * 655.35));
-                            if (inttedLevel > UInt16.MaxValue)
-                                inttedLevel = UInt16.MaxValue;
+                            newLevel = newLevel + ((int)(level * 655.35));
+                            if (newLevel > UInt16.MaxValue)
+                                newLevel = UInt16.MaxValue;
                         }
                         else if (changeType == AlexaRoom.LevelChangeTypes.Decrement)
                         {
-                            inttedLevel = inttedLevel - ((int)(level * 655.35));
-                            if (inttedLevel < 0)
-                                inttedLevel = 0;
+                            newLevel = newLevel - ((int)(level * 655.35));
+                            if (newLevel < 0)
+                                newLevel = 0;
                         }
 
-                        inttedLevel = RoundLevel(inttedLevel);
+                        newLevel = RoundLevel(newLevel);
 
                         if (GenericDeviceSetLevelSimpl != null)
-                            GenericDeviceSetLevelSimpl((ushort)index, (ushort)inttedLevel);
+                            GenericDeviceSetLevelSimpl((ushort)index, (ushort)newLevel);
                     }
                 }
                 finally
@@ -831,9 +831,8 @@ namespace MiriVia.Room
                 mode == ThermostatMode.cool||
                 mode == ThermostatMode.auto)
             {
-                int intMode = System.Convert.ToInt16(mode);
                 if (ThermostatLoadSetModeSimpl != null)
-                    ThermostatLoadSetModeSimpl((ushort)intMode);
+                    ThermostatLoadSetModeSimpl((ushort)mode);
             }
         }
 
@@ -892,12 +891,10 @@ namespace MiriVia.Room
 
         private ThermostatResponse AdjustHeatSetpoint(double setpoint, AlexaRoom.LevelChangeTypes changeType, TemperatureUnits unit)
         {
-            var endSetpoint = (double) 0;
-
             var previousSetpoint = this._ThermostatLoadHeatSetpoint;
             var previousMode = this._ThermostatLoadMode;
 
-            endSetpoint = AdjustSetpoint(setpoint, this._ThermostatLoadHeatSetpoint, changeType, unit);
+            var endSetpoint = AdjustSetpoint(setpoint, this._ThermostatLoadHeatSetpoint, changeType, unit);
             if (this.ThermostatLoadSetHeatSetpointSimpl != null)
                 this.ThermostatLoadSetHeatSetpointSimpl((ushort)(endSetpoint * 10));//Setpoint returned from Alexa will have 1 decimal spot precision, so make it a full int, and Simpl likes ushorts
 
@@ -913,12 +910,10 @@ namespace MiriVia.Room
 
         private ThermostatResponse AdjustCoolSetpoint(double setpoint, AlexaRoom.LevelChangeTypes changeType, TemperatureUnits unit)
         {
-            var endSetpoint = (double)0;
-            
             var previousSetpoint = this._ThermostatLoadCoolSetpoint;
             var previousMode = this._ThermostatLoadMode;
 
-            endSetpoint = AdjustSetpoint(setpoint, this._ThermostatLoadCoolSetpoint, changeType, unit);
+            var endSetpoint = AdjustSetpoint(setpoint, this._ThermostatLoadCoolSetpoint, changeType, unit);
             if (this.ThermostatLoadSetCoolSetpointSimpl != null)
                 this.ThermostatLoadSetCoolSetpointSimpl((ushort)(endSetpoint * 10));//Setpoint returned from Alexa will have 1 decimal spot precision, so make it a full int, and Simpl likes ushorts
 
@@ -934,12 +929,10 @@ namespace MiriVia.Room
 
         private ThermostatResponse AdjustAutoSetpoint(double setpoint, AlexaRoom.LevelChangeTypes changeType, TemperatureUnits unit)
         {
-            var endSetpoint = (double)0;
-            
             var previousSetpoint = this._ThermostatLoadAutoSetpoint;
             var previousMode = this._ThermostatLoadMode;
 
-            endSetpoint = AdjustSetpoint(setpoint, this._ThermostatLoadAutoSetpoint, changeType, unit);
+            var endSetpoint = AdjustSetpoint(setpoint, this._ThermostatLoadAutoSetpoint, changeType, unit);
             if (this.ThermostatLoadSetAutoSetpointSimpl != null)
                 this.ThermostatLoadSetAutoSetpointSimpl((ushort)(endSetpoint * 10));//Setpoint returned from Alexa will have 1 decimal spot precision, so make it a full int, and Simpl likes ushorts
             
