@@ -138,7 +138,7 @@ namespace MiriVia.Connection_Manager
         private bool LoadSettings()
         {
             
-            bool Regenerate = false;
+            bool loaded = false;
             try
             {
                 _RsaLock.Enter();
@@ -152,7 +152,7 @@ namespace MiriVia.Connection_Manager
                         if (_Rsa == null) _Rsa = new RSACryptoServiceProvider(2048);
                         _Rsa.ImportCspBlob(settingBytes);
                         _RsaParams = _Rsa.ExportParameters(false);
-                        Regenerate = true;
+                        loaded = true;
                     }
                 }
             }
@@ -164,13 +164,13 @@ namespace MiriVia.Connection_Manager
             {
                 _SettingsLock.Leave();
                 _RsaLock.Leave();
-                if (Regenerate)
+                if (loaded)
                 {
                     if (_PublicKeyChanged != null) _PublicKeyChanged(GetPublicKey());
                 }
                 
             }
-            return Regenerate;
+            return loaded;
 
         }
         #endregion

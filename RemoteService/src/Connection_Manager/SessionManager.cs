@@ -631,10 +631,10 @@ namespace MiriVia.Connection_Manager
 
         private bool VerifyVersion(string serverProtocolVersion)
         {
-            var serverProtocolVersion2  = new Version(serverProtocolVersion);
+            var serverVersion  = new Version(serverProtocolVersion);
 
-            if (serverProtocolVersion2.Major <= _ProtocolVersion.Major && 
-                serverProtocolVersion2.Minor <= _ProtocolVersion.Minor)
+            if (serverVersion.Major <= _ProtocolVersion.Major && 
+                serverVersion.Minor <= _ProtocolVersion.Minor)
             {
                 return true;
             }

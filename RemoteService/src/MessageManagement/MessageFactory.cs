@@ -30,7 +30,7 @@ namespace MiriVia.MessageManagement
 
         #region Properties
 
-        internal long _TransactionNumber
+        internal long NextTransactionNumber
         {
             get
             {

@@ -107,11 +107,11 @@ namespace MiriVia.MessageManagement
                         PerformCallbackMaintenance(null);
                     }
                     _CallbackDictionary[message.TransactionId] = new CallbackObject(callback, requestedAction);
-                    CTimer newTimer;
-                    if (_CallbackDictionaryExpirationTimers.TryGetValue(message.TransactionId, out newTimer))
+                    CTimer existingTimer;
+                    if (_CallbackDictionaryExpirationTimers.TryGetValue(message.TransactionId, out existingTimer))
                     {
-                        newTimer.Stop();
-                        newTimer.Dispose();
+                        existingTimer.Stop();
+                        existingTimer.Dispose();
                     }
                     _CallbackDictionaryExpirationTimers[message.TransactionId] = new CTimer(ExpiredMessageHandler, message.TransactionId, _CallbackDictionaryExpirationTimeMS);
 
@@ -419,7 +419,7 @@ namespace MiriVia.MessageManagement
 
         static bool UpdateSenderID()
         {
-            string newID = CrestronEthernetHelper.GetEthernetParameter(CrestronEthernetHelper.ETHERNET_PARAMETER_TO_GET.GET_MAC_ADDRESS, (short)0);
+            string newID = CrestronEthernetHelper.GetEthernetParameter(CrestronEthernetHelper.ETHERNET_PARAMETER_TO_GET.GET_MAC_ADDRESS, 0);
             if (newID != _SenderID)
             {
                 _SenderID = newID;
@@ -430,7 +430,7 @@ namespace MiriVia.MessageManagement
 
         static internal long GetTransactionID()
         {
-            return _MessageFactory._TransactionNumber;
+            return _MessageFactory.NextTransactionNumber;
         }
         #endregion
 

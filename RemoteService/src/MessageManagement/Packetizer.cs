@@ -23,8 +23,8 @@ namespace MiriVia.MessageManagement
 			MessageHead[5] = (byte)(data.Length >> 16);
 			MessageHead[6] = (byte)(data.Length >> 8);
 			MessageHead[7] = (byte)(data.Length);
-			string Message = System.Text.Encoding.Latin1.GetString(MessageHead, 0, MessageHead.Length) + data;
-			return Message;
+			string message = System.Text.Encoding.Latin1.GetString(MessageHead, 0, MessageHead.Length) + data;
+			return message;
 		}
 
 		internal string ExtractMessage(string data)
@@ -37,15 +37,14 @@ namespace MiriVia.MessageManagement
 				return "";
 
 			//Unpack 4 bytes of packet length, starting at byte 4
-			byte[] length = new byte[8];
-			length = System.Text.Encoding.Latin1.GetBytes(data.Substring(0,8));
+			byte[] header = System.Text.Encoding.Latin1.GetBytes(data.Substring(0,8));
 
-			if(length[2] != 0x01)//only version1
+			if(header[2] != Version)//only version1
 				return "";
-			if(length[3] != 0x00)//reserved flags should be cleared
+			if(header[3] != 0x00)//reserved flags should be cleared
 				return "";
 
-			long packetLength = ((long)length[4] << 24) | ((long)length[5] << 16) | ((long)length[6] << 8) | ((long)length[7]);
+			long packetLength = ((long)header[4] << 24) | ((long)header[5] << 16) | ((long)header[6] << 8) | ((long)header[7]);
 
 			if (data.Length < (packetLength + 8))
 				return "";
@@ -55,8 +54,7 @@ namespace MiriVia.MessageManagement
 		internal long GetLength(string data)
 		{
 			//Unpack 4 bytes of packet length, starting at byte 4
-			byte[] length = new byte[4];
-			length = System.Text.Encoding.Latin1.GetBytes(data.Substring(4, 4));
+			byte[] length = System.Text.Encoding.Latin1.GetBytes(data.Substring(4, 4));
 
 			long packetLength = (((long)length[0] << 24) | ((long)length[1] << 16) | ((long)length[2] << 8) | ((long)length[3])) + 8;
 			return packetLength;
@@ -71,13 +69,11 @@ namespace MiriVia.MessageManagement
 			if (data.Length < 8)
 				return false;
 
-			//Unpack 4 bytes of packet length, starting at byte 4
-			byte[] length = new byte[8];
-			length = System.Text.Encoding.Latin1.GetBytes(data.Substring(0,4));
+			byte[] header = System.Text.Encoding.Latin1.GetBytes(data.Substring(0,4));
 
-			if(length[2] != 0x01)//only version1
+			if(header[2] != Version)//only version1
 				return false;
-			if(length[3] != 0x00)//reserved flags should be cleared
+			if(header[3] != 0x00)//reserved flags should be cleared
 				return false;
 
 			return true;
