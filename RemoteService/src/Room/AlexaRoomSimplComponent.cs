@@ -567,9 +567,9 @@ namespace MiriVia.Room
 
             if (changeType == AlexaRoom.LevelChangeTypes.Set)
             {
-                var surfacedLevel = this.RoundLevel((int)(level * 655.35));
+                var scaledLevel = this.RoundLevel((int)(level * 655.35));
                 if (LightingDeviceSetLevelSimpl != null)
-                    LightingDeviceSetLevelSimpl((ushort)index, surfacedLevel);
+                    LightingDeviceSetLevelSimpl((ushort)index, scaledLevel);
             }
             else
             {
@@ -628,9 +628,9 @@ namespace MiriVia.Room
 
             if (changeType == AlexaRoom.LevelChangeTypes.Set)
             {
-                var surfacedLevel = this.RoundLevel((int)(level * 655.35));
+                var scaledLevel = this.RoundLevel((int)(level * 655.35));
                 if (ShadeDeviceSetPositionSimpl != null)
-                    ShadeDeviceSetPositionSimpl((ushort)index, surfacedLevel);
+                    ShadeDeviceSetPositionSimpl((ushort)index, scaledLevel);
             }
             else
             {
@@ -689,9 +689,9 @@ namespace MiriVia.Room
 
             if (changeType == AlexaRoom.LevelChangeTypes.Set)
             {
-                var surfacedLevel = this.RoundLevel((int)(level * 655.35));
+                var scaledLevel = this.RoundLevel((int)(level * 655.35));
                 if (GenericDeviceSetLevelSimpl != null)
-                    GenericDeviceSetLevelSimpl((ushort)index, surfacedLevel);
+                    GenericDeviceSetLevelSimpl((ushort)index, scaledLevel);
             }
             else
             {
