@@ -137,7 +137,8 @@ namespace Tests
 			Assert.NotNull(heartbeat);
 			Assert.EndsWith("=> BadSession", heartbeat);
 			Assert.True(program.WaitFor("cm CONNECTED = 1", outputs));
-			Assert.NotNull(_P.RelayLines.WaitFor(mark, x => x.StartsWith("StartSession #") && x.EndsWith("=> Success")));
+			// Modules loaded by earlier tests keep their own keys and heartbeats; this module's own comes within 30 s.
+			Assert.NotNull(_P.RelayLines.WaitFor(mark, x => x.StartsWith("StartSession #") && x.EndsWith("=> Success"), 35000));
 			var end = DateTime.UtcNow.AddSeconds(10);
 			while (program.Value("cm SESSIONESTABLISHED") != "1" && DateTime.UtcNow < end)
 				Thread.Sleep(100);
