@@ -58,6 +58,20 @@ namespace Tests
 			var sent = _P.RelayLines.Since(mark);
 			Assert.DoesNotContain(sent, x => x.StartsWith("Register #"));
 			Assert.Contains(sent, x => x.StartsWith("CreateSession #") && x.EndsWith("=> Success"));
+
+			var errors = _P.ErrorLog.Count;
+			mark = _P.RelayLines.Count;
+			_P.Relay.ProtocolVersion = "1.0.beta";
+			try
+			{
+				_P.Boot();
+				Assert.NotNull(_P.ErrorLog.WaitFor(errors, x => x.Contains("Create Session failed, Exception Occurred during processing")));
+				Assert.Null(_P.RelayLines.WaitFor(mark, x => x.StartsWith("StartSession #"), 1000));
+			}
+			finally
+			{
+				_P.Relay.ProtocolVersion = "1.0";
+			}
 		}
 
 		[Fact]
@@ -114,13 +128,27 @@ namespace Tests
 			Assert.NotEqual("1", fresh.Value("cm REGISTERED"));
 			Assert.False(File.Exists(_P.AppData("Registration.dat")));
 
-			_P.Relay.ProtocolVersion = "2.0";
-			fresh.Apply("cm REGISTRATIONCODE " + Processor.Code);
-			Assert.NotNull(_P.ErrorLog.WaitFor(errors, x => x.Contains("Registration failed, Unsupported protocol version")));
-			_P.Relay.ProtocolVersion = "1.0";
-			Assert.NotEqual("1", fresh.Value("cm REGISTERED"));
-			fresh.Apply("cm REGISTRATIONCODE " + Processor.Code);
-			Assert.True(fresh.WaitFor("cm SESSIONESTABLISHED = 1"));
+			// The callback leaves the registration in progress until just after it logs the failure.
+			try
+			{
+				Thread.Sleep(200);
+				_P.Relay.ProtocolVersion = "2.0";
+				fresh.Apply("cm REGISTRATIONCODE " + Processor.Code);
+				Assert.NotNull(_P.ErrorLog.WaitFor(errors, x => x.Contains("Registration failed, Unsupported protocol version")));
+				Thread.Sleep(200);
+				_P.Relay.ProtocolVersion = "1.0.beta";
+				fresh.Apply("cm REGISTRATIONCODE " + Processor.Code);
+				Assert.NotNull(_P.ErrorLog.WaitFor(errors, x => x.Contains("Registration failed, Exception occurred during processing")));
+				Thread.Sleep(200);
+				_P.Relay.ProtocolVersion = "0.9";
+				Assert.NotEqual("1", fresh.Value("cm REGISTERED"));
+				fresh.Apply("cm REGISTRATIONCODE " + Processor.Code);
+				Assert.True(fresh.WaitFor("cm SESSIONESTABLISHED = 1"));
+			}
+			finally
+			{
+				_P.Relay.ProtocolVersion = "1.0";
+			}
 		}
 
 		[Fact]

@@ -149,6 +149,10 @@ namespace Tests
 			Assert.Equal(70.0, (double)answer.Data["CurrentSetpoint"]);
 			Assert.Equal(2, (int)answer.Data["CurrentDeviceMode"]);
 			Assert.Equal(1, (int)answer.Data["CurrentDeviceUnit"]);
+
+			_Rooms.Apply("kitchen CURRENTHEATSETPOINT 685");
+			Assert.Equal(new[] { "kitchen SETHEATSETPOINT = 695" }, Outputs("IncrementDeviceSetpoint", Setpoint("2", 1), out answer));
+			Assert.Equal(68.5, (double)answer.Data["PreviousSetpoint"]);
 		}
 
 		[Fact]
@@ -205,6 +209,20 @@ namespace Tests
 			Pulses("SetThermostatMode", "{\"id\":\"kitchen_hvac\",\"mode\":1,\"room\":\"kitchen\"}", "kitchen SETTHERMOSTATMODECOOL");
 			Pulses("SetThermostatMode", "{\"id\":\"kitchen_hvac\",\"mode\":2,\"room\":\"kitchen\"}", "kitchen SETTHERMOSTATMODEHEAT");
 			Pulses("SetThermostatMode", "{\"id\":\"thermostat\",\"mode\":3,\"room\":\"kitchen\"}", "kitchen SETTHERMOSTATMODEAUTO");
+
+			var undefined = _P.Request("SetThermostatMode", "{\"id\":\"kitchen_hvac\",\"mode\":9,\"room\":\"kitchen\"}");
+			Assert.Equal("ParameterOutOfRange", undefined.Code);
+			Assert.Equal("mode", (string)undefined.Data["ParameterName"]);
+
+			_Rooms.Apply("kitchen HEATMODEAVAILABLE 0");
+			try
+			{
+				Assert.Empty(Outputs("SetThermostatMode", "{\"id\":\"kitchen_hvac\",\"mode\":2,\"room\":\"kitchen\"}"));
+			}
+			finally
+			{
+				_Rooms.Apply("kitchen HEATMODEAVAILABLE 1");
+			}
 		}
 
 		[Fact]
@@ -228,6 +246,10 @@ namespace Tests
 			Assert.Equal("name", (string)unknown.Data["ParameterName"]);
 			Assert.Equal(new[] { "dinner", "privacy" }, unknown.Data["AvailableValues"].Select(x => (string)x).OrderBy(x => x));
 
+			_Rooms.Apply("den LIGHTSCENENAME[1] Reading", "den LIGHTSCENENAME[2] Movie", "den SHADESCENENAME[1] Movie");
+			Pulses("RecallScene", "{\"name\":\"movie\",\"type\":0,\"room\":\"den\"}", "den RECALLLIGHTSCENE[2]");
+			Pulses("RecallScene", "{\"name\":\"movie\",\"type\":1,\"room\":\"den\"}", "den RECALLSHADESCENE[1]");
+
 			var room = new AlexaRoom();
 			room.AddShadeScene(1, "Privacy", true);
 			room.RemoveShadeScene("Privacy");
@@ -248,6 +270,7 @@ namespace Tests
 			var unknownAction = _P.Request("Dance", "{\"room\":\"kitchen\"}");
 			var missing = _P.Request("DeviceOn", "{\"room\":\"kitchen\"}");
 			var mistyped = _P.Request("SetDeviceLevel", "{\"id\":\"kitchen_ceiling\",\"level\":\"high\",\"room\":\"kitchen\"}");
+			var empty = _P.Request("DeviceOn", "{\"id\":null,\"room\":\"kitchen\"}");
 			var unknownRoom = _P.Request("DeviceOn", "{\"id\":\"kitchen_ceiling\",\"room\":\"attic\"}");
 			var unknownId = _P.Request("DeviceOn", "{\"id\":\"kitchen_oven\",\"room\":\"kitchen\"}");
 
@@ -257,6 +280,8 @@ namespace Tests
 			Assert.Equal(new JArray("id", "room"), missing.Data);
 			Assert.Equal("InvalidParameter", mistyped.Code);
 			Assert.Equal(new JArray("id", "level", "room"), mistyped.Data);
+			Assert.Equal("InvalidParameter", empty.Code);
+			Assert.Equal(new JArray("id", "room"), empty.Data);
 			Assert.Equal("ParameterOutOfRange", unknownRoom.Code);
 			Assert.Equal("room", (string)unknownRoom.Data["ParameterName"]);
 			Assert.Equal(new[] { "den", "kitchen" }, unknownRoom.Data["AvailableValues"].Select(x => (string)x).OrderBy(x => x));

@@ -33,7 +33,7 @@ namespace Relay
 		private Connection _Current;
 		private long _TransactionNumber;
 
-		/// <summary>The protocol version the relay answers a registration with.</summary>
+		/// <summary>The protocol version the relay answers a registration and a new session with.</summary>
 		public string ProtocolVersion = "1.0";
 
 		public RelayServer(int port, string registrationCode, TextWriter output)
@@ -158,7 +158,7 @@ namespace Relay
 							return ResponseResultCode.NotRegistered;
 						var sessionId = Guid.NewGuid().ToString("N");
 						connection.CreatedSessions.Add(sessionId);
-						data = new { ProtocolVersion = "1.0", SessionId = sessionId };
+						data = new { ProtocolVersion = ProtocolVersion, SessionId = sessionId };
 						return ResponseResultCode.Success;
 					case "StartSession":
 						if (!connection.CreatedSessions.Contains((string)parameters["sessionId"])

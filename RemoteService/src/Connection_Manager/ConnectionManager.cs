@@ -371,8 +371,14 @@ namespace MiriVia.Connection_Manager
 
                     string logString = string.Format("{0} \t {1}:{2} \r\n", DateTime.Now.ToString(), caller, message);
                     FileStream fStream = new FileStream(currentLogLocation, FileMode.Append, FileAccess.Write);
-                    fStream.Write(logString, Encoding.Default);
-                    fStream.Close();
+                    try
+                    {
+                        fStream.Write(logString, Encoding.Default);
+                    }
+                    finally
+                    {
+                        fStream.Close();
+                    }
                 }
                 catch (Exception e)
                 {

@@ -125,8 +125,14 @@ namespace MiriVia.Connection_Manager
                 if (_Rsa == null) return;
                 var Key = _Rsa.ExportCspBlob(true);
                 var settingsFile = new FileStream(_SettingsFileLocation, FileMode.Create, FileAccess.Write);
-                settingsFile.Write(Convert.ToBase64String(Key),System.Text.Encoding.Default);
-                settingsFile.Close();
+                try
+                {
+                    settingsFile.Write(Convert.ToBase64String(Key),System.Text.Encoding.Default);
+                }
+                finally
+                {
+                    settingsFile.Close();
+                }
             }
             finally
             {

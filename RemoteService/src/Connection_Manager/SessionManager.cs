@@ -391,6 +391,8 @@ namespace MiriVia.Connection_Manager
                 catch(Exception e)
                 {
                     ErrorLog.Error("Remote Service: SessionManager.RegisterCallback: Registration failed, Exception occurred during processing. Exception:{0}", e.ToString());
+                    _RegistrationInProgress = false;
+                    return;
                 }
 
                 SetRegistrationStatus(true);// This is a final state (command successful), there is no retry attempt after this is called
@@ -483,6 +485,7 @@ namespace MiriVia.Connection_Manager
                     ErrorLog.Error("Remote Service: SessionManager.CreateSessionCallback: Create Session failed, Exception Occurred during processing. Exception:{0}", e.ToString());
                     IncrementCreateSessionRetries();
                     UpdateRecoveryMode(true);
+                    return;
                 }
             }
             else if (resultCode == ResponseResultCode.TimedOutLocal)
@@ -633,8 +636,8 @@ namespace MiriVia.Connection_Manager
         {
             var serverVersion  = new Version(serverProtocolVersion);
 
-            if (serverVersion.Major <= _ProtocolVersion.Major && 
-                serverVersion.Minor <= _ProtocolVersion.Minor)
+            if (serverVersion.Major < _ProtocolVersion.Major || (serverVersion.Major == _ProtocolVersion.Major &&
+                serverVersion.Minor <= _ProtocolVersion.Minor))
             {
                 return true;
             }
@@ -665,8 +668,14 @@ namespace MiriVia.Connection_Manager
                         if (_RegistrationCode != registrationCode && _RegistrationCode != string.Empty)
                         {
                             var file         = new FileStream(_RegisteredStatusFileName, FileMode.Create, FileAccess.Write);
-                            file.Write(_RegistrationCode, Encoding.Default);
-                            file.Close();
+                            try
+                            {
+                                file.Write(_RegistrationCode, Encoding.Default);
+                            }
+                            finally
+                            {
+                                file.Close();
+                            }
                         }
                     }
                     else

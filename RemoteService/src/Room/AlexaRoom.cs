@@ -1452,7 +1452,7 @@ namespace MiriVia.Room
 			try
 			{
 				_SceneListLock.Enter();
-				var alexaScene = _SceneList.Where(x => x.Name.ToLower() == name.ToLower());
+				var alexaScene = _SceneList.Where(x => x.Name.ToLower() == name.ToLower()).OrderBy(x => type != SceneType.all && x.DeviceType != (type == SceneType.lights ? DeviceTypes.Light : DeviceTypes.Shade));
 				var sceneCount = alexaScene.Count();
 
 				if (sceneCount > 0)
@@ -1500,7 +1500,7 @@ namespace MiriVia.Room
 			{
 				var rangeType = new RangeValueTypes();
 				var enumValues = GetEnumValues<ThermostatMode>().Cast<int>();
-				return CreateParameterOutOfRangeResult("unit", rangeType.NumberType, enumValues.Min(), enumValues.Max(), ValueUnits.Absolute, null);
+				return CreateParameterOutOfRangeResult("mode", rangeType.NumberType, enumValues.Min(), enumValues.Max(), ValueUnits.Absolute, null);
 			}
 
 			if (id == DefaultLoadNames.thermostat.ToString())
@@ -1800,7 +1800,7 @@ namespace MiriVia.Room
 				}
 				else
 				{
-					var supportedLevelIds = _AllLoadsDictionary.Values.Where(x => x.DeviceType == DeviceTypes.Thermostat).Select(x => x.Name).ToArray();
+					var supportedLevelIds = _ThermostatLoadsDictionary.Values.Select(x => x.Name).ToArray();
 					var rangeType = new RangeValueTypes();
 					return CreateParameterOutOfRangeResult("id", rangeType.StringType, 0, 0, 0, supportedLevelIds);
 				}

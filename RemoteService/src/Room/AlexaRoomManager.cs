@@ -179,6 +179,7 @@ namespace MiriVia.Room
             catch (Exception e)
             {
                 ErrorLog.Error("{0}: HandleRequest caught an exception while validating the request.  Exception {1}", classname, e.ToString());
+                MessageManager.GenerateResponse(action, ResponseResultCode.InvalidParameter, methodParams.Select(x => x.Name).ToArray(), transactionID);
                 return false;
             }
             return true;

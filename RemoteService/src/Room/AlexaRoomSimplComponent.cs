@@ -338,19 +338,19 @@ namespace MiriVia.Room
 
         public void SetThermostatLoadHeatSetpointFeedback(ushort setpoint)
         {
-            _ThermostatLoadHeatSetpoint = setpoint/10;//original value will have a precision of 1 decimal spot, so divide by 10 to get back to whole number
+            _ThermostatLoadHeatSetpoint = setpoint/10.0;//original value will have a precision of 1 decimal spot, so divide by 10 to get back to degrees
             this.SetThermostatLoadSetpointFeedback(SetpointTypes.heat, _ThermostatLoadHeatSetpoint);
         }
 
         public void SetThermostatLoadCoolSetpointFeedback(ushort setpoint)
         {
-            _ThermostatLoadCoolSetpoint = setpoint / 10;//original value will have a precision of 1 decimal spot, so divide by 10 to get back to whole number
+            _ThermostatLoadCoolSetpoint = setpoint / 10.0;//original value will have a precision of 1 decimal spot, so divide by 10 to get back to degrees
             this.SetThermostatLoadSetpointFeedback(SetpointTypes.cool, _ThermostatLoadCoolSetpoint);
         }
 
         public void SetThermostatLoadAutoSetpointFeedback(ushort setpoint)
         {
-            _ThermostatLoadAutoSetpoint = setpoint / 10;//original value will have a precision of 1 decimal spot, so divide by 10 to get back to whole number
+            _ThermostatLoadAutoSetpoint = setpoint / 10.0;//original value will have a precision of 1 decimal spot, so divide by 10 to get back to degrees
             this.SetThermostatLoadSetpointFeedback(SetpointTypes.auto, _ThermostatLoadAutoSetpoint);
         }
 
@@ -363,7 +363,7 @@ namespace MiriVia.Room
                 try
                 {
                     _DeviceRegistryLock.Enter();
-                    devices = _DeviceRegistry.Values.Where(x => x.DeviceType == DeviceTypes.Thermostat);
+                    devices = _DeviceRegistry.Values.Where(x => x.DeviceType == DeviceTypes.Thermostat).ToList();
                 }
                 finally
                 {
@@ -387,7 +387,7 @@ namespace MiriVia.Room
             try
             {
                 _DeviceRegistryLock.Enter();
-                devices = _DeviceRegistry.Values.Where(x => x.DeviceType == DeviceTypes.Thermostat);
+                devices = _DeviceRegistry.Values.Where(x => x.DeviceType == DeviceTypes.Thermostat).ToList();
             }
             finally
             {
@@ -410,7 +410,7 @@ namespace MiriVia.Room
             try
             {
                 _DeviceRegistryLock.Enter();
-                devices = _DeviceRegistry.Values.Where(x => x.DeviceType == DeviceTypes.Thermostat);
+                devices = _DeviceRegistry.Values.Where(x => x.DeviceType == DeviceTypes.Thermostat).ToList();
             }
             finally
             {
@@ -427,37 +427,37 @@ namespace MiriVia.Room
 
         public void SetThermostatLoadMinCoolSetpoint(ushort value)
         {
-            _ThermostatLoadMinCoolSetpoint = value / 10; //original value will have a precision of 1 decimal spot, so divide by 10 to get back to whole number
+            _ThermostatLoadMinCoolSetpoint = value / 10.0; //original value will have a precision of 1 decimal spot, so divide by 10 to get back to degrees
             this.UpdateThermostatSetpointLimitsOnRoom(SetpointLimitTypes.MinCool, _ThermostatLoadMinCoolSetpoint);
         }
 
         public void SetThermostatLoadMaxCoolSetpoint(ushort value)
         {
-            _ThermostatLoadMaxCoolSetpoint = value / 10; //original value will have a precision of 1 decimal spot, so divide by 10 to get back to whole number
+            _ThermostatLoadMaxCoolSetpoint = value / 10.0; //original value will have a precision of 1 decimal spot, so divide by 10 to get back to degrees
             this.UpdateThermostatSetpointLimitsOnRoom(SetpointLimitTypes.MaxCool, _ThermostatLoadMaxCoolSetpoint);
         }
         
         public void SetThermostatLoadMinHeatSetpoint(ushort value)
         {
-            _ThermostatLoadMinHeatSetpoint = value / 10; //original value will have a precision of 1 decimal spot, so divide by 10 to get back to whole number
+            _ThermostatLoadMinHeatSetpoint = value / 10.0; //original value will have a precision of 1 decimal spot, so divide by 10 to get back to degrees
             this.UpdateThermostatSetpointLimitsOnRoom(SetpointLimitTypes.MinHeat, _ThermostatLoadMinHeatSetpoint);
         }
 
         public void SetThermostatLoadMaxHeatSetpoint(ushort value)
         {
-            _ThermostatLoadMaxHeatSetpoint = value / 10; //original value will have a precision of 1 decimal spot, so divide by 10 to get back to whole number
+            _ThermostatLoadMaxHeatSetpoint = value / 10.0; //original value will have a precision of 1 decimal spot, so divide by 10 to get back to degrees
             this.UpdateThermostatSetpointLimitsOnRoom(SetpointLimitTypes.MaxHeat, _ThermostatLoadMaxHeatSetpoint);
         }
         
         public void SetThermostatLoadMinAutoSetpoint(ushort value)
         {
-            _ThermostatLoadMinAutoSetpoint = value / 10; //original value will have a precision of 1 decimal spot, so divide by 10 to get back to whole number
+            _ThermostatLoadMinAutoSetpoint = value / 10.0; //original value will have a precision of 1 decimal spot, so divide by 10 to get back to degrees
             this.UpdateThermostatSetpointLimitsOnRoom(SetpointLimitTypes.MinAuto, _ThermostatLoadMinAutoSetpoint);
         }
 
         public void SetThermostatLoadMaxAutoSetpoint(ushort value)
         {
-            _ThermostatLoadMaxAutoSetpoint = value / 10; //original value will have a precision of 1 decimal spot, so divide by 10 to get back to whole number
+            _ThermostatLoadMaxAutoSetpoint = value / 10.0; //original value will have a precision of 1 decimal spot, so divide by 10 to get back to degrees
             this.UpdateThermostatSetpointLimitsOnRoom(SetpointLimitTypes.MaxAuto, _ThermostatLoadMaxAutoSetpoint);
         }
 
@@ -531,7 +531,7 @@ namespace MiriVia.Room
             try
             {
                 _DeviceRegistryLock.Enter();
-                devices = _DeviceRegistry.Values.Where(x => x.DeviceType == DeviceTypes.Thermostat);
+                devices = _DeviceRegistry.Values.Where(x => x.DeviceType == DeviceTypes.Thermostat).ToList();
             }
             finally
             {
@@ -826,10 +826,21 @@ namespace MiriVia.Room
 				_DeviceRegistryLock.Leave();
 			}
 
-            if (mode == ThermostatMode.off ||
+            bool modeAvailable;
+            try
+            {
+                _ThermostatLoadAvailableModesLock.Enter();
+                modeAvailable = _ThermostatLoadAvailableModes.Contains(mode);
+            }
+            finally
+            {
+                _ThermostatLoadAvailableModesLock.Leave();
+            }
+
+            if (modeAvailable && (mode == ThermostatMode.off ||
                 mode == ThermostatMode.heat ||
                 mode == ThermostatMode.cool||
-                mode == ThermostatMode.auto)
+                mode == ThermostatMode.auto))
             {
                 if (ThermostatLoadSetModeSimpl != null)
                     ThermostatLoadSetModeSimpl((ushort)mode);
@@ -842,7 +853,7 @@ namespace MiriVia.Room
             if (_SceneRegistry.TryGetValue(sceneName, out scene))
             {
                 if (RecallLightSceneSimpl != null)
-                    RecallLightSceneSimpl(scene.Index);
+                    RecallLightSceneSimpl((ushort)index);
             }
         }
 
@@ -852,7 +863,7 @@ namespace MiriVia.Room
             if (_SceneRegistry.TryGetValue(sceneName, out scene))
             {
                 if (RecallShadeSceneSimpl != null)
-                    RecallShadeSceneSimpl(scene.Index);
+                    RecallShadeSceneSimpl((ushort)index);
             }
         }
 
@@ -992,7 +1003,7 @@ namespace MiriVia.Room
             try
             {
                 _DeviceRegistryLock.Enter();
-                devices = _DeviceRegistry.Values.Where(x => x.DeviceType == DeviceTypes.Thermostat);
+                devices = _DeviceRegistry.Values.Where(x => x.DeviceType == DeviceTypes.Thermostat).ToList();
             }
             finally
             {
